@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+public class GameSuccess : GamePlayMenus
+{
+	void OnEnable(){
+		
+	}
+	
+	public void NextBtnPressed() {
+		// Splitting "LevelN" on 'l' leaves the digits at index 1, e.g. "Level7" gives "7" and the
+		// next level becomes 8.
+		string[] level = Singleton<GameManager>.Instance.selectedLevel.Split ('l');
+		var val = System.Int32.Parse (level [1])+1;
+		Debug.Log (val);
+		// Assumes a prefab exists for the next level; on the last level Resources.Load returns
+		// null.
+		GameObject load = Resources.Load("Levels/Level"+val) as GameObject;
+		Level lev= load.GetComponent<Level>();
+		// Winning a level unlocks the next by storing its key, which LevelSelection reads when
+		// building buttons.
+		if(lev.isLocked && !PlayerPrefs.HasKey("Level"+val))
+			PlayerPrefs.SetInt("Level"+val,1);
+		Singleton<GameManager>.Instance.selectedLevel = "Level"+val;
+		Singleton<MenuManager>.Instance.PopMenu ();
+		Singleton<GameManager>.Instance.navigationManager.SwitchSceneAndState ("Menus", GameManager.GameState.Loading);
+	}
+    void Start()
+    {
+        // Delaying the ad 0.6 seconds lets the success screen show first.
+        Invoke("AdsDelayCallback", 0.6f);
+    }
+
+    void AdsDelayCallback()
+    {
+        AdsManager.ShowGameStateAd(eGameStates.GAMEOVER);
+    }
+
+
+}
