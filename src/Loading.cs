@@ -20,9 +20,6 @@ public class Loading : BaseMenu {
         string[] levelSelected = Singleton<GameManager>.Instance.selectedLevel.Split(new string[] { "Level" }, StringSplitOptions.None);
         int selectedLevel = int.Parse(levelSelected[1]);
         Singleton<GameManager>.Instance.navigationManager.SwitchSceneAndState("Gameplay", GameManager.GameState.GamePlay);
-        // This event is also sent from OnEnable when the state is Loading, so one play can be
-        // logged twice.
-        UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION, "Level Stats", "Stage " + selectedLevel + " Played");
 
         // The per-level Analytics key marks first plays; it is set right after, so this event
         // fires once per level per device.

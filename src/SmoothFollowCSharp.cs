@@ -50,6 +50,7 @@ public class SmoothFollowCSharp : MonoBehaviour
 		transform.position -= currentRotation * Vector3.forward * distance;
 		
 		// Set the height of the camera
+		usedDistance = -distance;
 		wantedPosition = target.position;
 		wantedPosition.y = currentHeight;
 		wantedPosition += Quaternion.Euler(0, currentRotationAngle, 0) * new Vector3(0, 0, usedDistance);

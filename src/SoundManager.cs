@@ -18,7 +18,7 @@ public class SoundManager : MonoBehaviour {
 	public AudioClip[] bgmClips;
 	public AudioClip[] sfxClips;
 
-	public int sfxAudioCount=1;
+	public int sfxAudioCount=3;
 
 	public static SoundManager Instance{
 		get{ return instance; }
@@ -156,8 +156,8 @@ public class SoundManager : MonoBehaviour {
     /// </summary>
     public void PlaySFXClip(int clipIndex, bool loop, float volume)
     {
-        // Range with int bounds excludes the max, so the result is 1 to sfxAudioCount-1; with the
-        // default count of 1 it is always 1, past the single source.
+        // Range with int bounds excludes the max, so the result is 1 to sfxAudioCount-1: source 0 is
+        // left to looping effects.
         int randomIndex = UnityEngine.Random.Range(1, sfxAudioCount);
         
         // A clip whose name contains "loop" always uses source 0 and is not restarted while the
