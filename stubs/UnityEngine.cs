@@ -57,13 +57,16 @@ namespace UnityEngine
 
         internal static void Activate(GameObject go)
         {
-            foreach (Component c in go.components.ToList())
-            {
-                if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
-                if (!(c is Behaviour b) || b.enabled) Send(c, "OnEnable");
-            }
+            foreach (Component c in go.components.ToList()) Wake(c);
             foreach (Transform child in go.transform.children.ToList())
                 if (child.gameObject.activeSelf) Activate(child.gameObject);
+        }
+
+        /// <summary>Awake on the first activation, OnEnable on each.</summary>
+        internal static void Wake(Component c)
+        {
+            if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
+            if (!(c is Behaviour b) || b.enabled) Send(c, "OnEnable");
         }
 
         internal static void Send(Component c, string message)
@@ -218,12 +221,7 @@ namespace UnityEngine
             T c = (T)Activator.CreateInstance(typeof(T));
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy && !Engine.building && Engine.objects.Contains(this))
-            {
-                c.awoken = true;
-                Engine.Send(c, "Awake");
-                Engine.Send(c, "OnEnable");
-            }
+            if (activeInHierarchy && !Engine.building && Engine.objects.Contains(this)) Engine.Wake(c);
             return c;
         }
 
