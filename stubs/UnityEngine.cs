@@ -159,7 +159,7 @@ namespace UnityEngine
         {
             GameObject copy = Copy((GameObject)original);
             copy.name = original.name + "(Clone)";
-            if (copy.activeSelf && !Engine.building) Engine.Activate(copy);
+            if (copy.Wakes) Engine.Activate(copy);
             return copy;
         }
 
@@ -209,11 +209,14 @@ namespace UnityEngine
 
         public bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 
+        /// <summary>Active, in the scene (not a prefab) and not in a scene still being built: its components wake now.</summary>
+        internal bool Wakes { get { return activeInHierarchy && !Engine.building && Engine.objects.Contains(this); } }
+
         public void SetActive(bool value)
         {
             if (activeSelf == value) return;
             activeSelf = value;
-            if (value && activeInHierarchy && !Engine.building && Engine.objects.Contains(this)) Engine.Activate(this);
+            if (value && Wakes) Engine.Activate(this);
         }
 
         public T AddComponent<T>() where T : Component
@@ -221,7 +224,7 @@ namespace UnityEngine
             T c = (T)Activator.CreateInstance(typeof(T));
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy && !Engine.building && Engine.objects.Contains(this)) Engine.Wake(c);
+            if (Wakes) Engine.Wake(c);
             return c;
         }
 
