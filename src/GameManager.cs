@@ -55,9 +55,9 @@ public class GameManager : Singleton<GameManager>
         else 
         {
             DontDestroyOnLoad(gameObject);
+            Singleton<GameManager>.Instance.GameStateChanged += new OnGameStateChange(HandleGameStateChanged);
         }
         
-		Singleton<GameManager>.Instance.GameStateChanged += new OnGameStateChange(HandleGameStateChanged);
 		Singleton<GameManager>.Instance.isSoundPaused=false;
     }
 	

@@ -13,9 +13,12 @@ public class GameSuccess : GamePlayMenus
 		string[] level = Singleton<GameManager>.Instance.selectedLevel.Split ('l');
 		var val = System.Int32.Parse (level [1])+1;
 		Debug.Log (val);
-		// Assumes a prefab exists for the next level; on the last level Resources.Load returns
-		// null.
+		// On the last level Resources.Load returns null: with no next level, go to the main menu.
 		GameObject load = Resources.Load("Levels/Level"+val) as GameObject;
+		if (load == null) {
+			MainMenuBtnPressed ();
+			return;
+		}
 		Level lev= load.GetComponent<Level>();
 		// Winning a level unlocks the next by storing its key, which LevelSelection reads when
 		// building buttons.

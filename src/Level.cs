@@ -36,6 +36,7 @@ public class Level : MonoBehaviour
 		magicSpawnPoints        = newLevel.magicSpawnPoints;
         playerSpawnPoint        = newLevel.playerSpawnPoint;
         enemySpawnPoint         = newLevel.enemySpawnPoint;
+        time                    = newLevel.time;
     }
     
 	/// <summary>

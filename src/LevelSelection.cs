@@ -53,11 +53,9 @@ public class LevelSelection : BaseMenu {
 		SoundManager.Instance.PlaySFXClip ((int)SoundManager.SoundClipName.Click,false,1);
 	}
 	/// <summary>
-	/// Builds one button from a level prefab; the returned value is always null, so the levels list
-	/// holds nulls.
+	/// Builds one button from a level prefab and returns it for the levels list.
 	/// </summary>
 	GameObject CreateLevel(GameObject go){
-		GameObject levelGo = null;
 		GameObject ScrollView = GameObject.FindGameObjectWithTag ("ScrollViewGrid");
 		GameObject lvlGo = Instantiate (go) as GameObject;
 		GameObject levelBtn = Instantiate(Resources.Load("Templates/LevelBtn")) as GameObject;
@@ -69,6 +67,7 @@ public class LevelSelection : BaseMenu {
 		levelBtn.transform.parent = ScrollView.transform;
 		levelBtn.transform.localScale = new Vector3(1, 1, 1);
 		levelBtn.GetComponent<Level> ().ShallowCopy (lvlGo.GetComponent<Level> ());
+		Destroy (lvlGo);
 		Level level = levelBtn.GetComponent<Level> ();
 		UILabel[] texts = levelBtn.GetComponentsInChildren<UILabel> ();
 		texts [0].text = "Level " + level.number;
@@ -83,7 +82,7 @@ public class LevelSelection : BaseMenu {
 		UIGrid grid = ScrollView.transform.GetComponent<UIGrid> ();
 		grid.Reposition ();
 		grid.repositionNow = true;
-		return levelGo;
+		return levelBtn;
 	}
 }
 

@@ -65,9 +65,9 @@ public class SoundManager : MonoBehaviour {
                 // effects.
                 sfxAudioSource.Add(gameObject.AddComponent<AudioSource>());
             }
-            if (!playBGMAudioSource.isPlaying)
+            if (!mainMenuBGMAudioSource.isPlaying)
             {
-                PlayPlayBGMClip();
+                PlayMainMenuBGMClip();
             }
             // Keeping the object across scene loads stops music restarting on every scene change.
             DontDestroyOnLoad(Instance.gameObject);

@@ -192,6 +192,9 @@ public class GameTests
         Assert.True(PlayerPrefs.HasKey("Level2"));
         Assert.Equal(1, Count("Stage 2 Played"));
         Assert.StartsWith("state: LevelInformation; menu: GamePlay, LevelInformation; labels: 2 | 10 | 1:31;", Example.Status());
+        PlayerPrefs.SetInt("Level5", 1);
+        Do("MenuManager PushMenu GameSuccess", "GameSuccess MainMenuBtnPressed", "MainMenu PlayBtnPressed", "CharacterSelection SelectBtnPressed", "Level5 PlayButtonPressed");
+        Assert.StartsWith("state: MainMenu; menu: MainMenu;", Do("MenuManager PushMenu GameSuccess", "GameSuccess NextBtnPressed"));
     }
 
     [Fact]
