@@ -11,7 +11,7 @@ public class BaseMenu : MonoBehaviour
     /// </summary>
     public virtual void BackBtnPressed()
     {
-        SoundManager.Instance.PlaySFXClip(6, false, 1.0f);//Menu Button Sound
+        SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Click, false, 1.0f);
         Singleton<MenuManager>.Instance.PopMenu();
     }
     public virtual void NextButtonPressed()

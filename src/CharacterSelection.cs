@@ -179,13 +179,13 @@ public class CharacterSelection : BaseMenu
             switch (selectedAnimal)
             {
                 case 0:
-                    SoundManager.Instance.PlaySFXClip(7, false, 1.0f);//Horse Sound
+                    SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Character_1, false, 1.0f);//Horse Sound
                     break;
                 case 1:
-                    SoundManager.Instance.PlaySFXClip(8, false, 1.0f);//Elephant Sound
+                    SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Character_2, false, 1.0f);//Elephant Sound
                     break;
                 case 2:
-                    SoundManager.Instance.PlaySFXClip(9, false, 1.0f);//Hippo Sound
+                    SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Character_3, false, 1.0f);//Hippo Sound
                     break;
             }
         }
@@ -200,7 +200,7 @@ public class CharacterSelection : BaseMenu
             selectedAnimal = 0;
 
         RenderAnimal();
-        SoundManager.Instance.PlaySFXClip(6, false, 1.0f);//Menu Button Sound
+        SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Click, false, 1.0f);
 	}
 
     public void PrevAnimalBtnPressed()
@@ -210,6 +210,6 @@ public class CharacterSelection : BaseMenu
             selectedAnimal = animals.Count - 1;
 
         RenderAnimal();
-        SoundManager.Instance.PlaySFXClip(6, false, 1.0f);//Menu Button Sound
+        SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Click, false, 1.0f);
 	}
 }

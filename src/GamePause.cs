@@ -11,7 +11,7 @@ public class GamePause : GamePlayMenus
     /// </summary>
     public void ResumeBtnPressed()
     {
-        SoundManager.Instance.PlaySFXClip(6, false, 1.0f);//Menu Button Sound
+        SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Click, false, 1.0f);
         Singleton<MenuManager>.Instance.PopMenu();
         Singleton<GameManager>.Instance.UnPauseGame();
     }

@@ -50,7 +50,7 @@ public class Level : MonoBehaviour
         {
             Singleton<GameManager>.Instance.selectedLevel = "Level" + number;
             Singleton<MenuManager>.Instance.PushMenu(GameManager.GameState.Loading);
-            SoundManager.Instance.PlaySFXClip(6, false, 1.0f);//Menu Button Sound
+            SoundManager.Instance.PlaySFXClip((int)SoundManager.SoundClipName.Click, false, 1.0f);
         }
     }
 }
