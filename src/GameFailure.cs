@@ -5,11 +5,11 @@ public class GameFailure : GamePlayMenus
 {
 	void OnEnable()
 	{
-		// selectedLevel must have the form "Level<n>". Splitting "Level7" gives ["", "7"], so res
-		// is 7. Any other form makes Parse throw.
-		string[] str = Singleton<GameManager>.Instance.selectedLevel.Split(new String[]{"Level"},StringSplitOptions.None);
-		int res = Int32.Parse(str[1]);
-		UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION,"Level Stats","Stage "+res +" Failed",0);//Category , Action, label, value.
+		// selectedLevel must have the form "Level<n>". Splitting "Level7" gives ["", "7"], so the level
+		// number is 7. Any other form makes Parse throw.
+		string[] levelNameParts = Singleton<GameManager>.Instance.selectedLevel.Split(new String[]{"Level"},StringSplitOptions.None);
+		int levelNumber = Int32.Parse(levelNameParts[1]);
+		UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION,"Level Stats","Stage "+levelNumber +" Failed",0);//Category , Action, label, value.
 	}
 
 	void Start()

@@ -10,21 +10,21 @@ public class GameSuccess : GamePlayMenus
 	public void NextBtnPressed() {
 		// Splitting "LevelN" on 'l' leaves the digits at index 1, e.g. "Level7" gives "7" and the
 		// next level becomes 8.
-		string[] level = Singleton<GameManager>.Instance.selectedLevel.Split ('l');
-		var val = System.Int32.Parse (level [1])+1;
-		Debug.Log (val);
+		string[] levelNameParts = Singleton<GameManager>.Instance.selectedLevel.Split ('l');
+		var nextLevelNumber = System.Int32.Parse (levelNameParts [1])+1;
+		Debug.Log (nextLevelNumber);
 		// On the last level Resources.Load returns null: with no next level, go to the main menu.
-		GameObject load = Resources.Load("Levels/Level"+val) as GameObject;
-		if (load == null) {
+		GameObject nextLevelPrefab = Resources.Load("Levels/Level"+nextLevelNumber) as GameObject;
+		if (nextLevelPrefab == null) {
 			MainMenuBtnPressed ();
 			return;
 		}
-		Level lev= load.GetComponent<Level>();
+		Level nextLevel= nextLevelPrefab.GetComponent<Level>();
 		// Winning a level unlocks the next by storing its key, which LevelSelection reads when
 		// building buttons.
-		if(lev.isLocked && !PlayerPrefs.HasKey("Level"+val))
-			PlayerPrefs.SetInt("Level"+val,1);
-		Singleton<GameManager>.Instance.selectedLevel = "Level"+val;
+		if(nextLevel.isLocked && !PlayerPrefs.HasKey("Level"+nextLevelNumber))
+			PlayerPrefs.SetInt("Level"+nextLevelNumber,1);
+		Singleton<GameManager>.Instance.selectedLevel = "Level"+nextLevelNumber;
 		Singleton<MenuManager>.Instance.PopMenu ();
 		Singleton<GameManager>.Instance.navigationManager.SwitchSceneAndState ("Menus", GameManager.GameState.Loading);
 	}

@@ -15,8 +15,8 @@ public class LevelInformation : GamePlayMenus
 		Singleton<LevelController>.Instance.timeLbl.text = Singleton<LevelController>.Instance.getTime();
 		// Strips all non-digits, e.g. "Level12" gives 12; a name with no digits makes Convert
 		// throw.
-		int val = Convert.ToInt32 (Regex.Replace (Singleton<GameManager>.Instance.selectedLevel, "[^0-9]", string.Empty));
-		levelCount.text = val.ToString ();
+		int levelNumber = Convert.ToInt32 (Regex.Replace (Singleton<GameManager>.Instance.selectedLevel, "[^0-9]", string.Empty));
+		levelCount.text = levelNumber.ToString ();
 		Count.text = Singleton<LevelController>.Instance.level.magicRequired.ToString ();
 		
 	}

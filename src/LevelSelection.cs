@@ -62,8 +62,8 @@ public class LevelSelection : BaseMenu {
 		levelBtn.name = go.name;
 		// Child 1 of the button template is the lock marker, so the template's child order
 		// matters.
-		GameObject tick = levelBtn.transform.GetChild (1).gameObject;
-		tick.SetActive (false);
+		GameObject lockMarker = levelBtn.transform.GetChild (1).gameObject;
+		lockMarker.SetActive (false);
 		levelBtn.transform.parent = ScrollView.transform;
 		levelBtn.transform.localScale = new Vector3(1, 1, 1);
 		levelBtn.GetComponent<Level> ().ShallowCopy (lvlGo.GetComponent<Level> ());
@@ -74,10 +74,10 @@ public class LevelSelection : BaseMenu {
 		texts [1].text = "Collect " + level.magicRequired + " Orbs";
 		// A stored key or an unlocked prefab clears the lock; otherwise the marker shows.
 		if (PlayerPrefs.HasKey ("Level" + level.number) || !level.isLocked) {
-			tick.SetActive (false);
+			lockMarker.SetActive (false);
 			level.isLocked = false;
 		} else {
-			tick.SetActive (true);		
+			lockMarker.SetActive (true);		
 		}
 		UIGrid grid = ScrollView.transform.GetComponent<UIGrid> ();
 		grid.Reposition ();

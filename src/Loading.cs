@@ -6,9 +6,9 @@ public class Loading : BaseMenu {
         {
             // Splitting "LevelN" on "Level" leaves the number at index 1; a name without it
             // throws.
-            string[] levelSelected = Singleton<GameManager>.Instance.selectedLevel.Split(new string[] { "Level" }, StringSplitOptions.None);
-            int selectedLevel= int.Parse(levelSelected[1]);
-            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION, "Level Stats", "Stage " + selectedLevel + " Played");
+            string[] levelNameParts = Singleton<GameManager>.Instance.selectedLevel.Split(new string[] { "Level" }, StringSplitOptions.None);
+            int levelNumber= int.Parse(levelNameParts[1]);
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION, "Level Stats", "Stage " + levelNumber + " Played");
 
         }
     }
@@ -17,15 +17,15 @@ public class Loading : BaseMenu {
          Invoke("LoadNextScene", 0.5f);
     }
     public void LoadNextScene() {
-        string[] levelSelected = Singleton<GameManager>.Instance.selectedLevel.Split(new string[] { "Level" }, StringSplitOptions.None);
-        int selectedLevel = int.Parse(levelSelected[1]);
+        string[] levelNameParts = Singleton<GameManager>.Instance.selectedLevel.Split(new string[] { "Level" }, StringSplitOptions.None);
+        int levelNumber = int.Parse(levelNameParts[1]);
         Singleton<GameManager>.Instance.navigationManager.SwitchSceneAndState("Gameplay", GameManager.GameState.GamePlay);
 
         // The per-level Analytics key marks first plays; it is set right after, so this event
         // fires once per level per device.
         if(!PlayerPrefs.HasKey(Singleton<GameManager>.Instance.selectedLevel + " Analytics"))
         {
-            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION, "Level Stats", "Stage " + selectedLevel + " First Time User");
+            UniversalAnalytics.LogEvent(Constants.GA_CATEGORY_TYPE_LEVELPROGRESSION, "Level Stats", "Stage " + levelNumber + " First Time User");
         }
         PlayerPrefs.SetInt(Singleton<GameManager>.Instance.selectedLevel + " Analytics" , 1);
     }
