@@ -5,7 +5,6 @@ public class SmoothFollowCSharp : MonoBehaviour
 {
 	public Transform target;
 	private Vector3 wantedPosition;
-	private float usedDistance;
 	public GameObject tempObj;
 	public float distance = 6.0f;
 	public float height = 1.5f;
@@ -50,10 +49,9 @@ public class SmoothFollowCSharp : MonoBehaviour
 		transform.position -= currentRotation * Vector3.forward * distance;
 		
 		// Set the height of the camera
-		usedDistance = -distance;
 		wantedPosition = target.position;
 		wantedPosition.y = currentHeight;
-		wantedPosition += Quaternion.Euler(0, currentRotationAngle, 0) * new Vector3(0, 0, usedDistance);
+		wantedPosition += currentRotation * new Vector3(0, 0, -distance);
 		transform.position = wantedPosition;
 		transform.LookAt (target);
 	}
